@@ -1,0 +1,9 @@
+using System;
+
+	[Serializable()]
+	public enum FPSMovementTransferOnJump {
+		None,
+		InitTransfer,
+		PermaTransfer,
+		PermaLocked,
+	}

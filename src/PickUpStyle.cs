@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+	public enum PickUpStyle{
+	Replace,
+	Add
+}

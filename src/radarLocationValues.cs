@@ -1,0 +1,16 @@
+using System;
+
+	// Radar screen location
+	[Serializable()]
+	public enum radarLocationValues {
+		topLeft,
+		topCenter,
+		topRight,
+		middleLeft,
+		middleCenter,
+		middleRight,
+		bottomLeft,
+		bottomCenter,
+		bottomRight,
+		custom,
+	}
