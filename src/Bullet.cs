@@ -53,8 +53,8 @@ public class Bullet : MonoBehaviour
 				if(impactHoles)
 				for(int i=0;i<impactObjects.Count;i++){
 					
-					// Enemy and EnemyHead pass on every loop pass, so their messages go out once
-					// per list entry.
+					// Enemy and EnemyHead pass on every entry, so the loop stops at the first entry
+					// that passes: a hit is handled once.
 					if(hit.transform.tag == impactObjects[i].name || hit.transform.tag == "Enemy" || hit.transform.tag == "EnemyHead" )
 					    if(hit.transform.name != "EnemyTank"){
 							
@@ -77,10 +77,12 @@ public class Bullet : MonoBehaviour
 					
 						//чтобы отключить нашу форму AI и позволяют открыта дверь
 						hit.transform.SendMessageUpwards("EnemyDied",false,SendMessageOptions.DontRequireReceiver);
+						break;
 					}
 				}
 				
 				if(hit.transform.tag != "Player" && doDamage ){
+					hit.transform.SendMessageUpwards("Damage",damage,SendMessageOptions.DontRequireReceiver);
 				}
 				Destroy(gameObject,1);
             }

@@ -68,6 +68,10 @@ public class WaveEndController : MonoBehaviour {
 
 	
 	public virtual void ShowEndText() {
+		WaveManager manager = (WaveManager)WaveManagerObj.GetComponent(typeof(WaveManager));
+		if(WaveManager.WaveNum > 0 && WaveManager.WaveNum <= manager.WaveEndMessages.Length)
+			WaveMessage.GetComponent<GUIText>().text = manager.WaveEndMessages[WaveManager.WaveNum-1];
+		WaveNumber.GetComponent<GUIText>().text = string.Empty + WaveManager.WaveNum;
 	}
 
 	

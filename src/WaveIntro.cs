@@ -33,7 +33,7 @@ public class WaveIntro : MonoBehaviour {
 		
 	public virtual void Proceed () {
 		setAllOtherFalse();
-		transform.SendMessageUpwards("SetOnlyPlayingObjects",true,SendMessageOptions.DontRequireReceiver);
+		transform.SendMessageUpwards("SetObjects",true,SendMessageOptions.DontRequireReceiver);
 		setEnemies(true);
  	}
 

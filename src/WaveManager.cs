@@ -98,7 +98,7 @@ public class WaveManager : MonoBehaviour {
 	public virtual void NextWave () {
 		WaveNum++;
 		if(WaveNum < NumEenemyWave.Length)
-		    NumEnemyInWave = NumEenemyWave[WaveNum];
+		    NumEnemyInWave = NumEenemyWave[WaveNum-1];
 		Waves[WaveNum - 1].SetActive(true);
 		spawnenable = true;
 		SetObjects(true);

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ChangePositionController : MonoBehaviour {
+
+	public static int index;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameStarter : MonoBehaviour {
+
+	public static bool showStory = true;
+}
