@@ -83,20 +83,13 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void EnemyBulletDamagesThePlayerAndIsGone () {
+	public void EnemyBulletDamagesThePlayerAndStopsOnAnythingElse () {
+		level.Make("Crate", null, "Untagged", new Vector3(0, 0, -3));
 		var shot = level.EnemyFire(new Vector3(0, 0, 5));
+		var stopped = level.EnemyFire(new Vector3(0, 0, -5));
 		Engine.Run(1);
 		Assert.Equal(90, level.health.health);
-		Assert.False(shot);
-	}
-
-	[Fact]
-	public void EnemyBulletHittingAnythingElseIsGone () {
-		level.Make("Crate", null, "Untagged", new Vector3(0, 0, 3));
-		var shot = level.EnemyFire(new Vector3(0, 0, 5));
-		Engine.Run(1);
-		Assert.Equal(100, level.health.health);
-		Assert.False(shot);
+		Assert.False(shot || stopped);
 	}
 
 	[Fact]
