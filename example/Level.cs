@@ -28,7 +28,7 @@ public class Level {
 		enemyB = Make("Sniper", wave1, "Enemy", new Vector3(-5, 0, 20));
 		enemyC = Make("Gunner", wave2, "Enemy", new Vector3(0, 0, 30), false);
 		Make("Truck", wave2).AddComponent<TruckInitializeEnemies>().enemies = new[] { enemyC };
-		player = Make("Player", null, "Player", Vector3.up * 0);
+		player = Make("Player", null, "Player", new Vector3(0, 0, 0));
 		player.GetComponent<SphereCollider>().radius = 1;
 		health = player.AddComponent<PlayerHealth>();
 		Make("WaveEndCamera", null, active: false);
