@@ -69,7 +69,7 @@ public class WaveEndController : MonoBehaviour {
 	
 	public virtual void ShowEndText() {
 		WaveManager manager = (WaveManager)WaveManagerObj.GetComponent(typeof(WaveManager));
-		if(WaveManager.WaveNum > 0 && WaveManager.WaveNum <= manager.WaveEndMessages.Length)
+		if(WaveManager.WaveNum > 0)
 			WaveMessage.GetComponent<GUIText>().text = manager.WaveEndMessages[WaveManager.WaveNum-1];
 		WaveNumber.GetComponent<GUIText>().text = string.Empty + WaveManager.WaveNum;
 	}
