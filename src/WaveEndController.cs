@@ -31,7 +31,7 @@ public class WaveEndController : MonoBehaviour {
 		ShowEndText();
 		btn_next.SetActive(true);
 		WaveNum = WaveManager.WaveNum;
-		TotalWaves = ((WaveManager)WaveManagerObj.gameObject.GetComponent(typeof(WaveManager))).Waves.Length-1;
+		TotalWaves = WaveManagerObj.GetComponent<WaveManager>().Waves.Length-1;
 	}
 
 	// Update is called once per frame
@@ -46,7 +46,7 @@ public class WaveEndController : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator HideObjectsIfWaveZero() {
-		((GUITexture)bg.gameObject.GetComponent(typeof(GUITexture))).guiTexture.texture = MissionBegin;
+		bg.GetComponent<GUITexture>().texture = MissionBegin;
 		btn_restart.SetActive(false);
 		btn_home.SetActive(false);
 		WaveNumber.SetActive(false);
@@ -56,7 +56,7 @@ public class WaveEndController : MonoBehaviour {
 	public virtual void OnCompleteAction () {
 		if(WaveNum != 0)
 		{
-			((GUITexture)bg.gameObject.GetComponent(typeof(GUITexture))).guiTexture.texture = lvl_complete;
+			bg.GetComponent<GUITexture>().texture = lvl_complete;
 			btn_restart.SetActive(true);
 			btn_home.SetActive(true);
 			WaveMessageTxt.SetActive(true);
@@ -68,9 +68,8 @@ public class WaveEndController : MonoBehaviour {
 
 	
 	public virtual void ShowEndText() {
-		WaveManager manager = (WaveManager)WaveManagerObj.GetComponent(typeof(WaveManager));
 		if(WaveManager.WaveNum > 0)
-			WaveMessage.GetComponent<GUIText>().text = manager.WaveEndMessages[WaveManager.WaveNum-1];
+			WaveMessage.GetComponent<GUIText>().text = WaveManagerObj.GetComponent<WaveManager>().WaveEndMessages[WaveManager.WaveNum-1];
 		WaveNumber.GetComponent<GUIText>().text = string.Empty + WaveManager.WaveNum;
 	}
 
@@ -78,7 +77,7 @@ public class WaveEndController : MonoBehaviour {
 	public virtual void OnFailedAction () {
 		if(WaveNum != 0)
 		{
-			((GUITexture)bg.gameObject.GetComponent(typeof(GUITexture))).guiTexture.texture = lvl_failed;
+			bg.GetComponent<GUITexture>().texture = lvl_failed;
 			btn_restart.SetActive(true);
 			btn_home.SetActive(true);
 			WaveMessageTxt.SetActive(false);
@@ -110,9 +109,9 @@ public class WaveEndController : MonoBehaviour {
 
 	
 	public virtual void action_perform_on_btns () {
-		if( btn_type == "btn_Next"  &&  (WaveManager)UnityEngine.Object.FindObjectOfType(typeof(WaveManager)) ){
+		if( btn_type == "btn_Next"  &&  FindObjectOfType(typeof(WaveManager)) ){
 		    if(WaveNum <= TotalWaves)
-			   ((WaveManager)UnityEngine.Object.FindObjectOfType(typeof(WaveManager))).NextWave();
+			   ((WaveManager)FindObjectOfType(typeof(WaveManager))).NextWave();
 			else
 			{
 				UnlockNextMap();

@@ -51,8 +51,8 @@ public class WaveManager : MonoBehaviour {
 
 	//display totalEnemies==numberOfenemiesInWave  //currentenemies == no.ofenemiesLeft
 	public virtual void DisplayEnemiesCount () {
-	    TotalEnemies.GetComponent<GUIText>().guiText.text = string.Empty + NumEnemyInWave;
-		CurrentEnemies.GetComponent<GUIText>().guiText.text = GameObject.FindGameObjectsWithTag("Enemy").Length.ToString();
+	    TotalEnemies.GetComponent<GUIText>().text = string.Empty + NumEnemyInWave;
+		CurrentEnemies.GetComponent<GUIText>().text = GameObject.FindGameObjectsWithTag("Enemy").Length.ToString();
 	}
 	   
 	public virtual IEnumerator AllEnemiesDied () {

@@ -114,8 +114,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public string tag => gameObject.tag;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public GUITexture guiTexture => gameObject.GetComponent<GUITexture>();
-		public GUIText guiText => gameObject.GetComponent<GUIText>();
 		public void SendMessage (string method, object value, SendMessageOptions options) => gameObject.SendMessage(method, value, options);
 		public void SendMessageUpwards (string method, SendMessageOptions options) => SendMessageUpwards(method, null, options);
 		public void SendMessageUpwards (string method, object value, SendMessageOptions options) {
