@@ -11,9 +11,8 @@ public class EnemyBullet : MonoBehaviour
 	
     public void Start()
     {
-		GameObject go = GameObject.FindGameObjectWithTag("Player");
-        // This needs a Player-tagged object at spawn; otherwise go is null and this throws.
-        player = go.transform;
+        // This needs a Player-tagged object at spawn; otherwise the lookup is null and this throws.
+        player = GameObject.FindGameObjectWithTag("Player").transform;
         transform.position = Vector3.MoveTowards(transform.position, player.position, step * Time.deltaTime);
         Destroy(gameObject,10);
     }
@@ -27,8 +26,7 @@ public class EnemyBullet : MonoBehaviour
 	
 	public void OnCollisionEnter(Collision other){
 		if (other.gameObject.tag == "Player"){
-			PlayerHealth myHealth = (PlayerHealth) other.gameObject.GetComponent(typeof(PlayerHealth));
-			myHealth.SendMessage("Damage",Damage,SendMessageOptions.DontRequireReceiver);
+			other.gameObject.GetComponent<PlayerHealth>().SendMessage("Damage",Damage,SendMessageOptions.DontRequireReceiver);
 			DestroyBullet();
 		}
 		else
