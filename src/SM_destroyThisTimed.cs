@@ -2,12 +2,7 @@ using UnityEngine;
 
 public class SM_destroyThisTimed : MonoBehaviour {
 
-	public float destroyTime;	
-
-	public SM_destroyThisTimed()
-	{
-		destroyTime = 5;
-	}
+	public float destroyTime = 5;
 		
 	// Use this for initialization
 	public virtual void Start () {

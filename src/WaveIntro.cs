@@ -1,10 +1,6 @@
 using UnityEngine;
 
 public class WaveIntro : MonoBehaviour {
-	
-	public WaveIntro()
-	{
-	}
 
 	public virtual void Start () {
 		setEnemies(false);
