@@ -61,17 +61,17 @@ public class PauseMenuController : MonoBehaviour
 
 	public virtual void action_perform_on_btns()
 	{
-		if ((this.btn_type == "btn_Resume"))
+		if (this.btn_type == "btn_Resume")
 		{
 			this.SetObjects(true);
 			Time.timeScale = 1;
 		}
-		if ((this.btn_type == "btn_Restart"))
+		if (this.btn_type == "btn_Restart")
 		{
 			Time.timeScale = 1;
 			Application.LoadLevel(Application.loadedLevelName);
 		}
-		if ((this.btn_type == "btn_Home"))
+		if (this.btn_type == "btn_Home")
 		{
 			Time.timeScale = 1;
 			GameStarter.showStory = false;
