@@ -34,12 +34,12 @@ public class Bullet : MonoBehaviour
 		newPos = newPos+velocity* Time.deltaTime;
 		
 		Vector3 diff = (newPos-oldPos);
-		var vel = diff.magnitude;
-		if(vel > 0){
+		var distance = diff.magnitude;
+		if(distance > 0){
             RaycastHit hit;
             // Casting along the whole frame's path catches thin colliders that a per-frame jump
             // would skip.
-            if( Physics.Raycast(oldPos, diff, out hit, vel) ){
+            if( Physics.Raycast(oldPos, diff, out hit, distance) ){
 				
 				newPos = hit.point;
 				// Once set, Update returns early, leaving the bullet at the hit point until it is
