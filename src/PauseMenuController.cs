@@ -78,8 +78,4 @@ public class PauseMenuController : MonoBehaviour
 			Application.LoadLevel("Story");
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
