@@ -70,7 +70,7 @@ public class WaveEndController : MonoBehaviour {
 	public virtual void ShowEndText() {
 		if(WaveManager.WaveNum > 0)
 			WaveMessage.GetComponent<GUIText>().text = WaveManagerObj.GetComponent<WaveManager>().WaveEndMessages[WaveManager.WaveNum-1];
-		WaveNumber.GetComponent<GUIText>().text = string.Empty + WaveManager.WaveNum;
+		WaveNumber.GetComponent<GUIText>().text = WaveManager.WaveNum.ToString();
 	}
 
 	

@@ -51,7 +51,7 @@ public class WaveManager : MonoBehaviour {
 
 	//display totalEnemies==numberOfenemiesInWave  //currentenemies == no.ofenemiesLeft
 	public virtual void DisplayEnemiesCount () {
-	    TotalEnemies.GetComponent<GUIText>().text = string.Empty + NumEnemyInWave;
+	    TotalEnemies.GetComponent<GUIText>().text = NumEnemyInWave.ToString();
 		CurrentEnemies.GetComponent<GUIText>().text = GameObject.FindGameObjectsWithTag("Enemy").Length.ToString();
 	}
 	   
