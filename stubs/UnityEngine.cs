@@ -79,7 +79,6 @@ namespace UnityEngine
 			transform = AddComponent<Transform>();
 			Engine.objects.Add(this);
 		}
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
